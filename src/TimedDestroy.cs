@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class TimedDestroy : MonoBehaviour
+{
+	public float destroyTime = 1;
+
+	void Start()
+	{
+		Destroy(gameObject, destroyTime);
+	}
+}
