@@ -77,18 +77,17 @@ public class Player : MonoBehaviour
 			float d = cameraRotDivisor;
 			if (Weapons.isAiming) d = 1;
 
-			// LerpAngle clamps its factor to 1, so cameraSpeed 50 makes the holder snap to the
-			// target each frame. Only values under 1 smooth the motion.
+			// The factor is cameraSpeed per second, so the holder trails the target smoothly.
 			cameraHolder.localEulerAngles = new Vector3(
-				Mathf.LerpAngle(cameraHolder.localEulerAngles.x, X, cameraSpeed),
-				Mathf.LerpAngle(cameraHolder.localEulerAngles.y, Y / d, cameraSpeed),
+				Mathf.LerpAngle(cameraHolder.localEulerAngles.x, X, cameraSpeed * Time.deltaTime),
+				Mathf.LerpAngle(cameraHolder.localEulerAngles.y, Y / d, cameraSpeed * Time.deltaTime),
 				0);
 		}
 
 		public void SetAiming(Vector3 camPos)
 		{
-			// Vector3.Lerp also clamps, so aimSpeed 5 moves the camera straight to camPos.
-			cameraTrans.localPosition = Vector3.Lerp (cameraTrans.localPosition, camPos, aimSpeed);
+			// aimSpeed is per second, so the camera moves part of the way to camPos each frame.
+			cameraTrans.localPosition = Vector3.Lerp (cameraTrans.localPosition, camPos, aimSpeed * Time.deltaTime);
 		}
 	}
 
@@ -135,12 +134,12 @@ public class Player : MonoBehaviour
 			isAiming = Input.GetButton("Fire2");
 			if (isAiming)
 			{
-				camera.fov = Mathf.Lerp(camera.fov, weapon[currWeapon].aimFOV, fovChangeSpeed);
+				camera.fov = Mathf.Lerp(camera.fov, weapon[currWeapon].aimFOV, fovChangeSpeed * Time.deltaTime);
 				Player.p.rotation.SetAiming(weapon[currWeapon].aimPos.localPosition);
 			}
 			else
 			{
-				camera.fov = Mathf.Lerp(camera.fov, defaultFOV, fovChangeSpeed);
+				camera.fov = Mathf.Lerp(camera.fov, defaultFOV, fovChangeSpeed * Time.deltaTime);
 				Player.p.rotation.SetAiming(Vector3.zero);
 			}
 

@@ -117,14 +117,14 @@ public class Weapon : MonoBehaviour
 	{
 		if (soundSource != null && clip != null)
 		{
-			// The choice comes from the serialized shootClipMode field. Additive layers clips with
-			// PlayOneShot, so overlapping shots all sound. Override swaps the source's clip and
-			// restarts it, which cuts off the previous sound.
-			if (shootClipMode == ShootClipMode.Additive)
+			// The choice comes from the mode argument. Additive layers clips with PlayOneShot, so
+			// overlapping shots all sound. Override swaps the source's clip and restarts it, which
+			// cuts off the previous sound.
+			if (mode == ShootClipMode.Additive)
 			{
 				soundSource.PlayOneShot(clip);
 			}
-			else if (shootClipMode == ShootClipMode.Override)
+			else if (mode == ShootClipMode.Override)
 			{
 				soundSource.clip = clip;
 				soundSource.Play();
