@@ -101,7 +101,7 @@ public class Game : MonoBehaviour
 		{
 			while (Player.p.hp.Current != 0)
 			{
-				if (maxEnemies >= enemyCount)
+				if (maxEnemies > enemyCount)
 				{
 					game.enemies.SpawnRandom();
 				}
