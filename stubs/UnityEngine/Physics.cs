@@ -190,12 +190,13 @@ namespace UnityEngine
 		internal static void Events()
 		{
 			List<Collider> cols = Colliders(-1).ToList();
+			List<Rigidbody> bodies = cols.Select(Body).ToList();
 			HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
 			for (int i = 0; i < cols.Count; i++)
 				for (int j = i + 1; j < cols.Count; j++)
 				{
 					Collider a = cols[i], b = cols[j];
-					Rigidbody ra = Body(a), rb = Body(b);
+					Rigidbody ra = bodies[i], rb = bodies[j];
 					if (ignored[a.gameObject.layer, b.gameObject.layer] || (ra is null && rb is null) || ra == rb || !Overlap(a, b))
 						continue;
 					now.Add((a, b));
