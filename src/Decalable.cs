@@ -51,6 +51,7 @@ public class Decalable : MonoBehaviour {
 		{
 			// The original materials occupy the indexes below baseMatNum, so this index holds the
 			// oldest decal.
+			Destroy(matList[baseMatNum]);
 			matList.RemoveAt(baseMatNum);
 		}
 

@@ -380,7 +380,7 @@ public class Game : MonoBehaviour
 
 		System.Collections.IEnumerator IncreaceDiff()
 		{
-			yield return new WaitForSeconds(diffChangeDelayMinutes);
+			yield return new WaitForSeconds(diffChangeDelayMinutes * 60);
 
 			while (Player.IsAlive)
 			{

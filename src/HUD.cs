@@ -48,7 +48,7 @@ public class HUD : MonoBehaviour
 				if (prevLvl != lvl)
 				{
 					bar.localScale = new Vector3(1, lvl, 1);
-					bar.localPosition = new Vector3(bar.localPosition.x, (lvl - 1f) / 2f, bar.position.z);
+					bar.localPosition = new Vector3(bar.localPosition.x, (lvl - 1f) / 2f, bar.localPosition.z);
 					
 					prevLvl = lvl;
 				}

@@ -43,7 +43,7 @@ public class ParticleManager : MonoBehaviour
 
 	public void Create(Vector3 pos, Vector3 dir)
 	{
-		Create(pos, dir, ParticleType.Armor);
+		Create(pos, dir, ParticleType.Sand);
 	}
 
 	[System.Serializable]

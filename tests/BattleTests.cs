@@ -107,7 +107,7 @@ public class BattleTests
 		ground.maxDecals = 1;
 		Play.Run("look 0 -0.2", "hold Fire1", "wait 2");
 		Material first = ground.render.materials[1];
-		Assert.True(Play.Get<ParticleSystem>("armorHit").particleCount > 0);
+		Assert.True(Play.Get<ParticleSystem>("sandHit").particleCount > 0);
 		Play.Run("wait 13");
 		Assert.Equal(2, ground.render.materials.Length);
 		Assert.NotSame(first, ground.render.materials[1]);
@@ -269,7 +269,7 @@ public class BattleTests
 		Play.Battle();
 		Game.Difficulty d = Game.Difficulty.diff;
 		d.speedIncreasePerMinute = 5;
-		Play.Run("wait 3600");
+		Play.Run("wait 7200");
 		Assert.Equal(1, d.DamageMod);
 		Play.Run("wait 100");
 		Assert.Equal(3, d.SpeedMod);
