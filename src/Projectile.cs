@@ -66,7 +66,7 @@ public class Projectile : MonoBehaviour
 	{
 		// cast a ray
 		// if anything hit:
-		if (Physics.Raycast(myTrans.position, myTrans.forward, out hit, distance, (int)hitLayer))
+		if (Physics.Raycast(myTrans.position, myTrans.forward, out hit, distance, hitLayer))
 		{
 			// search for a HitCollider component
 			HitCollider hitCol = (HitCollider) hit.collider.GetComponent(typeof(HitCollider));
@@ -76,7 +76,7 @@ public class Projectile : MonoBehaviour
 				// get a ricochete chance based on a surface angle
 				float angle = Vector3.Angle(-myTrans.forward, hit.normal);
 				// to recalculate penetration value
-				float cosine = Mathf.Cos(0.0174532924F * angle);
+				float cosine = Mathf.Cos(Mathf.Deg2Rad * angle);
 
 				// recalculate penetration since projectile entered inclined surface
 				float calcPen = hitCol.GetArmor() / cosine;
