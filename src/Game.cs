@@ -288,7 +288,7 @@ public class Game : MonoBehaviour
 			{
 				int time = (int)(Time.time - startTime);
 
-				text.text = "Time: " + (int)(time / 60) + ":" + (int)(time % 60);
+				text.text = "Time: " + time / 60 + ":" + time % 60;
 
 				yield return new WaitForSeconds(1);
 			}
