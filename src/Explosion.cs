@@ -47,10 +47,10 @@ public class Explosion
 
 		// A Thing with several HitColliders in range can be damaged once per collider by a single
 		// explosion.
-		foreach (Collider follower in col)
+		foreach (Collider collider in col)
 		{
 			// search for a component
-			HitCollider hitCol = (HitCollider) follower.GetComponent(typeof(HitCollider));
+			HitCollider hitCol = (HitCollider) collider.GetComponent(typeof(HitCollider));
 
 			// if found and if random force is stronger than the armor (to simulate convex surface)	
 			if (hitCol != null && force.Rnd() > hitCol.GetArmor())
